@@ -368,7 +368,7 @@ namespace familie
 			dt.Columns.Add(new DataColumn("sAdresse",Type.GetType("System.String")));
 
 			string s1="";
-			string sLand = "";
+			string sLand = null;
 			string sOrt = "";
 			for (int i=0; i<dt_Quelle.Rows.Count; i++)
 			{
@@ -379,9 +379,8 @@ namespace familie
 				if (s1 != s2)
 				{
 					s1 = s2;
-					// Starts from an empty string, so the first row always produces a country
-					// heading, even when sLand is empty; an empty sLand then shows the default
-					// heading text.
+					// Starts from null, so the first row always produces a country heading, even
+					// when sLand is empty; an empty sLand then shows the default heading text.
 					if (sLand != dt_Quelle.Rows[i]["sLand"].ToString())
 					{
 						sLand= dt_Quelle.Rows[i]["sLand"].ToString();
@@ -399,10 +398,9 @@ namespace familie
 						// on DBNull.
 						nrslg["iGeschlecht"] = 0;
 						dt.Rows.Add(nrslg);
+						// A new country starts its towns afresh.
+						sOrt = null;
 					}
-					// The town is compared only with the previous town, not per country, so a new
-					// country whose first town has the same name as the last town of the previous
-					// country gets no town heading.
 					if (sOrt != dt_Quelle.Rows[i]["sOrt"].ToString())
 					{
 						sOrt= dt_Quelle.Rows[i]["sOrt"].ToString();
@@ -442,7 +440,7 @@ namespace familie
 
 			DataTable dt = new DataTable( "Wohnort" );
 			oleDbDataAdapter_Wohnorte.Fill(dt);
-			return MakeTable(ref dt);
+			return dt;
 		}
 
 		private void Page_Load(object sender, System.EventArgs e)
@@ -457,9 +455,9 @@ namespace familie
 			dt = GetWohnorte();
 
 			Layout L = new Layout();
-			// The count in the title is taken from the grouped table, so it includes the heading
-			// rows as well as the people.
+			// The count in the title is taken before the grouping, so it counts the residences.
 			L.MakeTitle(intId, ref Panel_Layout,4,boolHideNames,"Wohnorte (" + dt.Rows.Count + ")");
+			dt = MakeTable(ref dt);
 			// Runs after the title is made and before any row is rendered, so names are hidden
 			// only in the rendered entries.
 			if (boolHideNames) new Hide(ref dt);
