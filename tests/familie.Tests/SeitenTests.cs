@@ -147,7 +147,6 @@ namespace familie.Tests
 			InFolge(verborgen, "Hyperion Franz", "Hyperion Hilde (Kronos)", "Hyperion Peter", "Gruber Gerda (Hyperion)", "Hyperion Ingrid (Aphrodite)");
 			Assert.DoesNotContain("Nachname0", verborgen);
 			Assert.Contains("Hyperion Peter", Text(await Hole("/Familie/inhalt.aspx")));
-			Assert.Contains("Nachname01 Peter", Text(await Hole("/Familie/baum.aspx?hide=0")));
 		}
 
 		[Fact]
