@@ -10,14 +10,15 @@ run=$top/server/run/$port
 case "$1" in
 start)
 	shift $(( $# < 2 ? $# : 2 ))
+	fastcgi=$((port + 9000))
 	listen="listen 127.0.0.1:$port;"
 	for adresse in "$@"; do listen="$listen listen $adresse:$port;"; done
 	dotnet build "$top/familie.csproj" -nologo -v q
 	mkdir -p "$run"
-	sed -e "s|@RUN@|$run|g" -e "s|@LISTEN@|$listen|" -e "s|@FASTCGI@|$((port + 9000))|" "$top/server/nginx.conf" > "$run/nginx.conf"
+	sed -e "s|@RUN@|$run|g" -e "s|@LISTEN@|$listen|" -e "s|@FASTCGI@|$fastcgi|" "$top/server/nginx.conf" > "$run/nginx.conf"
 	# MONO_IOMAP=all: FamilieSettings sucht die Datenbank unter db\Familie0.mdb
 	MONO_IOMAP=all nohup fastcgi-mono-server4 --applications=/familie:"$top/src",/Familie:"$top/src" \
-		--socket=tcp:127.0.0.1:$((port + 9000)) > "$run/fastcgi.log" 2>&1 &
+		--socket=tcp:127.0.0.1:$fastcgi > "$run/fastcgi.log" 2>&1 &
 	echo $! > "$run/fastcgi.pid"
 	nginx -p "$run" -c "$run/nginx.conf"
 	# Die erste Anfrage übersetzt die Seiten
