@@ -307,8 +307,11 @@ namespace familie
 
 			this.Panel_Layout.Controls.Add(t1);
 
-			// Rows[0] throws if no person has this id.
 			DataTable dt=GetPerson(intId);
+			if (dt.Rows.Count==0)
+			{
+				Response.Write("Fehler: id:"+intId.ToString()+" nicht gefunden<br>");Response.Flush();Response.End();
+			}
 			// A 0 in lVater or lMutter means no known parent, and that box stays empty.
 			int iVater=(int)dt.Rows[0]["lVater"];
 			int iMutter=(int)dt.Rows[0]["lMutter"];

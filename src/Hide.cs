@@ -38,12 +38,11 @@ namespace familie
 			this.HideTable = xTabelle;
 			for (int i=0;i<dt.Rows.Count; i++)
 			{
-				// A DBNull in either column makes the cast throw, and the row keeps that name.
-				// sNachname is assigned first, so it is already replaced when only sGebNachname is
-				// DBNull.
+				// A DBNull sNachname becomes an empty string, so sGebNachname is still replaced.
+				// A DBNull in sGebNachname makes the cast throw, and the row keeps it.
 				try
 				{
-					dt.Rows[i]["sNachname"]=Convert((string)dt.Rows[i]["sNachname"]);
+					dt.Rows[i]["sNachname"]=Convert(dt.Rows[i]["sNachname"].ToString());
 					dt.Rows[i]["sGebNachname"]=Convert((string)dt.Rows[i]["sGebNachname"]);
 				}
 				catch {

@@ -65,7 +65,7 @@ INSERT INTO tblPerson (lPerson, sNachname, sVorname, sTitel, sGebNachname, iGesc
 	(162, 'Nachname06', 'Susanne', '', 'Nachname06', 2, 0, 0, '1955-11-11', 'München', NULL, ''),
 	(163, 'Nachname01', 'Thomas', '', 'Nachname01', 1, 160, 161, '1974-02-02', 'Graz', NULL, ''),
 	(164, 'Nachname01', 'Julia', '', 'Nachname01', 2, 160, 162, '1985-06-06', 'München', NULL, ''),
-	(165, 'Nachname01', 'Sabine', '', 'Nachname07', 2, 0, 0, '1976-04-15', 'Linz', NULL, ''),
+	(165, NULL, 'Sabine', '', 'Nachname07', 2, 0, 0, '1976-04-15', 'Linz', NULL, ''),
 	(166, 'Nachname01', 'Lukas', '', 'Nachname01', 1, 163, 165, '2003-10-10', 'Graz', NULL, ''),
 	(170, 'Gruber', 'Josef', '', 'Gruber', 1, 0, 0, '1947-05-05', 'Innsbruck', '2015-08-20', 'München');
 

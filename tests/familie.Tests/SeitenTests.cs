@@ -85,7 +85,7 @@ namespace familie.Tests
 		public async Task Baum_VorfahrenZentralePersonUndNachkommen()
 		{
 			InFolge(Text(await Hole("/Familie/baum.aspx?id=160&hide=0")), "Enkel", "Kinder",
-				"Nachname01 Lukas", "Nachname01 Julia", "Nachname01 Thomas", "Nachname01 Sabine (Nachname07)",
+				"Nachname01 Lukas", "Nachname01 Julia", "Nachname01 Thomas", "Sabine (Nachname07)",
 				"Zentrale Person", "Nachname01 Peter", "Nachname01 Ingrid", "Nachname06 Susanne",
 				"Eltern", "Großeltern", "Urgroßeltern", "Nachname01 Franz", "Nachname01 Hilde",
 				"Nachname01 Johann", "Nachname01 Maria", "Nachname02 Karl", "Nachname02 Anna", "Nachname01 Anton");
@@ -101,7 +101,7 @@ namespace familie.Tests
 				"01.09.1954 01.07.1958 Volksschule",
 				"Zentrale Person", "Nachname01 Peter Dipl.-Ing.", "* 30.06.1948 in Wien", "Geschwister", "Gruber Gerda (Nachname01)", "Nachname01 Paul",
 				"Partner", "Nachname01 Ingrid (Nachname05)", "∞ 15.08.1972 in Graz", "≠ 01.03.1980", "Nachname06 Susanne", "∞ 20.05.1983 in München",
-				"Kinder + Partner", "Nachname01 Sabine (Nachname07)", "Nachname01 Thomas", "Nachname01 Julia");
+				"Kinder + Partner", "Sabine (Nachname07)", "Nachname01 Thomas", "Nachname01 Julia");
 			Assert.Equal(1, Anzahl(text, "Gerda"));
 			Assert.Equal(1, Anzahl(text, "Paul"));
 		}
@@ -146,7 +146,10 @@ namespace familie.Tests
 			string verborgen = Text(await Hole("/Familie/detail.aspx?id=160&hide=1"));
 			InFolge(verborgen, "Hyperion Franz", "Hyperion Hilde (Kronos)", "Hyperion Peter", "Gruber Gerda (Hyperion)", "Hyperion Ingrid (Aphrodite)");
 			Assert.DoesNotContain("Nachname0", verborgen);
-			Assert.Contains("Hyperion Peter", Text(await Hole("/Familie/inhalt.aspx")));
+			// Sabine hat keinen Nachnamen, nur einen Geburtsnamen.
+			string inhalt = Text(await Hole("/Familie/inhalt.aspx"));
+			InFolge(inhalt, "Sabine (Ares)", "Hyperion Peter");
+			Assert.DoesNotContain("Nachname0", inhalt);
 		}
 
 		[Fact]
