@@ -45,7 +45,6 @@ namespace familie
 			Command.Parameters.Add(param);
 
 			OleDbDataAdapter DataAdapter = new OleDbDataAdapter();
-			DataAdapter = new OleDbDataAdapter();
 			DataAdapter.SelectCommand=Command;
 			
 			DataTable dtPerson = new DataTable("Person");
@@ -89,7 +88,6 @@ namespace familie
 			Command.Parameters.Add(param);
 
 			OleDbDataAdapter DataAdapter = new OleDbDataAdapter();
-			DataAdapter = new OleDbDataAdapter();
 			DataAdapter.SelectCommand=Command;
 			
 			DataTable dtSibling = new DataTable("Siblings");
@@ -159,7 +157,6 @@ namespace familie
 			Command.Parameters.Add(param);
 
 			OleDbDataAdapter DataAdapter = new OleDbDataAdapter();
-			DataAdapter = new OleDbDataAdapter();
 			DataAdapter.SelectCommand=Command;
 			
 			DataTable dtPartner = new DataTable("Partner");
@@ -196,7 +193,6 @@ namespace familie
 			Command.Parameters.Add(param);
 
 			OleDbDataAdapter DataAdapter = new OleDbDataAdapter();
-			DataAdapter = new OleDbDataAdapter();
 			DataAdapter.SelectCommand=Command;
 			
 			DataTable dtChildren = new DataTable("Children");

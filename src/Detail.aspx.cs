@@ -24,7 +24,7 @@ namespace familie
 			// runs.
 			if (boolHideNames)
 			{
-				Hide hide=new Hide(ref dt);
+				new Hide(ref dt);
 			}
 		}
 
@@ -44,7 +44,6 @@ namespace familie
 			oleDbParameterId.Value=intId;
 			oleDbSelectCommand1.Parameters.Add(oleDbParameterId);
 			System.Data.OleDb.OleDbDataAdapter objDataAdapter=new OleDbDataAdapter();
-			objDataAdapter=new OleDbDataAdapter();
 			objDataAdapter.SelectCommand=oleDbSelectCommand1;
 			DataTable dt=new DataTable("Person");
 			objDataAdapter.Fill(dt);
@@ -70,7 +69,6 @@ namespace familie
 			oleDbParameterId.Value=intId;
 			oleDbSelectCommand1.Parameters.Add(oleDbParameterId);
 			System.Data.OleDb.OleDbDataAdapter objDataAdapter=new OleDbDataAdapter();
-			objDataAdapter=new OleDbDataAdapter();
 			objDataAdapter.SelectCommand=oleDbSelectCommand1;
 			DataTable dt1=new DataTable("Siblings");
 			objDataAdapter.Fill(dt1);
@@ -137,7 +135,6 @@ namespace familie
 			oleDbParameterId.Value=intId;
 			oleDbSelectCommand1.Parameters.Add(oleDbParameterId);
 			System.Data.OleDb.OleDbDataAdapter objDataAdapter=new OleDbDataAdapter();
-			objDataAdapter=new OleDbDataAdapter();
 			objDataAdapter.SelectCommand=oleDbSelectCommand1;
 			DataTable dt=new DataTable("Partner");
 			objDataAdapter.Fill(dt);
@@ -166,7 +163,6 @@ namespace familie
 			oleDbParameterId.Value=intId;
 			oleDbSelectCommand1.Parameters.Add(oleDbParameterId);
 			System.Data.OleDb.OleDbDataAdapter objDataAdapter=new OleDbDataAdapter();
-			objDataAdapter=new OleDbDataAdapter();
 			objDataAdapter.SelectCommand=oleDbSelectCommand1;
 			DataTable dt=new DataTable("Children");
 			objDataAdapter.Fill(dt);
@@ -219,7 +215,6 @@ namespace familie
 			oleDbParameterId.Value=intId;
 			oleDbSelectCommand1.Parameters.Add(oleDbParameterId);
 			System.Data.OleDb.OleDbDataAdapter objDataAdapter=new OleDbDataAdapter();
-			objDataAdapter=new OleDbDataAdapter();
 			objDataAdapter.SelectCommand=oleDbSelectCommand1;
 			DataTable dt=new DataTable("Wohnorte");
 			objDataAdapter.Fill(dt);
@@ -238,7 +233,6 @@ namespace familie
 			oleDbParameterId.Value=intId;
 			oleDbSelectCommand1.Parameters.Add(oleDbParameterId);
 			System.Data.OleDb.OleDbDataAdapter objDataAdapter=new OleDbDataAdapter();
-			objDataAdapter=new OleDbDataAdapter();
 			objDataAdapter.SelectCommand=oleDbSelectCommand1;
 			DataTable dt=new DataTable("Ereignisse");
 			objDataAdapter.Fill(dt);

@@ -56,7 +56,7 @@ namespace familie
 		{
 			for (int i=0;HideTable[i,0] != "";i++)
 			{
-				if (HideTable[i,0]==Text.ToString()) 
+				if (HideTable[i,0]==Text) 
 				{
 					Text=HideTable[i,1];
 					break;

@@ -363,8 +363,7 @@ namespace familie
 		/// </summary>
 		protected DataTable MakeTable(ref DataTable dt_Quelle)
 		{
-			DataTable dt = new DataTable();
-			dt = dt_Quelle.Clone();
+			DataTable dt = dt_Quelle.Clone();
 			dt.Columns.Add(new DataColumn("sAdresse",Type.GetType("System.String")));
 
 			string s1="";
@@ -435,7 +434,6 @@ namespace familie
 			oleDbSelectCommand1.CommandType = System.Data.CommandType.Text;
 
 			OleDbDataAdapter oleDbDataAdapter_Wohnorte = new OleDbDataAdapter();
-			oleDbDataAdapter_Wohnorte = new OleDbDataAdapter();
 			oleDbDataAdapter_Wohnorte.SelectCommand = oleDbSelectCommand1;
 
 			DataTable dt = new DataTable( "Wohnort" );
@@ -451,8 +449,7 @@ namespace familie
 			int intId = p.intId;
 			boolHideNames = p.boolHideNames;
 
-			DataTable dt = new DataTable();
-			dt = GetWohnorte();
+			DataTable dt = GetWohnorte();
 
 			Layout L = new Layout();
 			// The count in the title is taken before the grouping, so it counts the residences.
@@ -641,7 +638,6 @@ namespace familie
 			oleDbSelectCommand1.CommandType = System.Data.CommandType.Text;
 
 			OleDbDataAdapter oleDbDataAdapter_FamilienNamen = new OleDbDataAdapter();
-			oleDbDataAdapter_FamilienNamen = new OleDbDataAdapter();
 			oleDbDataAdapter_FamilienNamen.SelectCommand = oleDbSelectCommand1;
 
 			DataTable dt = new DataTable( "FamilienNamen" );
@@ -657,8 +653,7 @@ namespace familie
 			int intId = p.intId;
 			bool boolHideNames = p.boolHideNames;
 
-			DataTable dt = new DataTable();
-			dt = GetFamilienNamen();
+			DataTable dt = GetFamilienNamen();
 
 			Layout L = new Layout();
 			L.MakeTitle(intId, ref Panel_Layout,8,boolHideNames,"Erfasste Familiennamen (" + dt.Rows.Count + ")");
