@@ -244,16 +244,16 @@ namespace familie
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// Put user code to initialize the page here
-			FamilieSettings s = new FamilieSettings(this);
+			FamilieSettings familieSettings = new FamilieSettings(this);
 			
 			// The connection is never opened here. Each Fill finds it closed, so it opens it and
 			// closes it again.
 			oleDbConnection1=new System.Data.OleDb.OleDbConnection();
-			oleDbConnection1.ConnectionString=s.ConfigurationString;
+			oleDbConnection1.ConnectionString=familieSettings.ConfigurationString;
 
-			int intId=s.intId;
+			int intId=familieSettings.intId;
 			// This must come before every Get call, since HideNames reads the field.
-			boolHideNames=s.boolHideNames;
+			boolHideNames=familieSettings.boolHideNames;
 
 			Layout L=new Layout();
 			L.MakeTitle(intId, ref this.Panel_Layout,2,boolHideNames,"Detailansicht");

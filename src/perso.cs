@@ -383,35 +383,35 @@ namespace familie
 					if (sLand != dt_Quelle.Rows[i]["sLand"].ToString())
 					{
 						sLand= dt_Quelle.Rows[i]["sLand"].ToString();
-						DataRow nrslg = dt.NewRow();
+						DataRow nrLand = dt.NewRow();
 						switch (sLand)
 						{
-							case "A":nrslg["sAdresse"]="Österreich";break;
-							case "CZ":nrslg["sAdresse"]="Tschechien";break;
-							case "D":nrslg["sAdresse"]="Deutschland";break;
-							default:nrslg["sAdresse"]="Land nicht angegeben";break;
+							case "A":nrLand["sAdresse"]="Österreich";break;
+							case "CZ":nrLand["sAdresse"]="Tschechien";break;
+							case "D":nrLand["sAdresse"]="Deutschland";break;
+							default:nrLand["sAdresse"]="Land nicht angegeben";break;
 						}
-						nrslg["sAdresse"] = "<b><i><font size=+2>" + nrslg["sAdresse"] + "</font></i></b>";
+						nrLand["sAdresse"] = "<b><i><font size=+2>" + nrLand["sAdresse"] + "</font></i></b>";
 						// Heading rows get gender 0 so the gender switch in Wohnort adds no style
 						// class; the column must be filled, because the (short) cast there fails
 						// on DBNull.
-						nrslg["iGeschlecht"] = 0;
-						dt.Rows.Add(nrslg);
+						nrLand["iGeschlecht"] = 0;
+						dt.Rows.Add(nrLand);
 						// A new country starts its towns afresh.
 						sOrt = null;
 					}
 					if (sOrt != dt_Quelle.Rows[i]["sOrt"].ToString())
 					{
 						sOrt= dt_Quelle.Rows[i]["sOrt"].ToString();
-						DataRow nrso = dt.NewRow();
-						nrso["sAdresse"] = "<b><i>" + sOrt + "</i></b>";
-						nrso["iGeschlecht"] = 0;
-						dt.Rows.Add(nrso);
+						DataRow nrOrt = dt.NewRow();
+						nrOrt["sAdresse"] = "<b><i>" + sOrt + "</i></b>";
+						nrOrt["iGeschlecht"] = 0;
+						dt.Rows.Add(nrOrt);
 					}
-					DataRow nrs = dt.NewRow();
-					nrs["sAdresse"] = s2;
-					nrs["iGeschlecht"] = 0;
-					dt.Rows.Add(nrs);
+					DataRow nrAdresse = dt.NewRow();
+					nrAdresse["sAdresse"] = s2;
+					nrAdresse["iGeschlecht"] = 0;
+					dt.Rows.Add(nrAdresse);
 				}
 				else
 					dt.Rows[dt.Rows.Count-1]["sAdresse"] = DBNull.Value;
@@ -443,11 +443,11 @@ namespace familie
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			FamilieSettings p = new FamilieSettings(this);
+			FamilieSettings familieSettings = new FamilieSettings(this);
 			oleDbConnection1 = new OleDbConnection();
-			oleDbConnection1.ConnectionString = p.ConfigurationString;
-			int intId = p.intId;
-			boolHideNames = p.boolHideNames;
+			oleDbConnection1.ConnectionString = familieSettings.ConfigurationString;
+			int intId = familieSettings.intId;
+			boolHideNames = familieSettings.boolHideNames;
 
 			DataTable dt = GetWohnorte();
 
@@ -647,11 +647,11 @@ namespace familie
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			FamilieSettings p = new FamilieSettings(this);
+			FamilieSettings familieSettings = new FamilieSettings(this);
 			oleDbConnection1 = new OleDbConnection();
-			oleDbConnection1.ConnectionString = p.ConfigurationString;
-			int intId = p.intId;
-			bool boolHideNames = p.boolHideNames;
+			oleDbConnection1.ConnectionString = familieSettings.ConfigurationString;
+			int intId = familieSettings.intId;
+			bool boolHideNames = familieSettings.boolHideNames;
 
 			DataTable dt = GetFamilienNamen();
 
